@@ -1,0 +1,14 @@
+using CefSharp;
+
+namespace MegaTron.Service.Crash
+{
+    public class CefCrashLog
+    {
+        public string Date { get; set; }
+        public CefTerminationStatus Status { get; set; }
+
+        public CefCrashLog()
+        {
+        }
+    }
+}

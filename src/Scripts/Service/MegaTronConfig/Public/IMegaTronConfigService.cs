@@ -1,0 +1,9 @@
+namespace MegaTron.Service.MegaTronConfig {
+    public interface IMegaTronConfigService {
+        
+        /// <summary>
+        /// Gets downloader tenant.
+        /// </summary>
+        string GetTenant();
+    }
+}
