@@ -748,7 +748,7 @@ namespace MegaTron
                 var type = LogFileTypeExtension.GetFromLogFilePath(fileName);
                 var timestamp = LogFileTypeExtension.GetTimestampFromPath(fileNameWithouExtension);
 
-                if (type != LogFileType.None)
+                if (type != LogFileType.Unknown)
                 {
                     files.Add(new LogFileWrapper()
                     {
@@ -1365,7 +1365,7 @@ namespace MegaTron
                     clientID = Config.GuiConfig.ClientID,
                     firstRunUrl = Config.GuiConfig.FirstRunUrl,
                     usingOAuth = Config.GuiConfig.UsingOAuth,
-                    razerClientID = Config.GuiConfig.RazerClientID,
+                    razerClientID = Config.GuiConfig.IxtelinClientID,
                     showUserDetails = Config.GuiConfig.ShowUserDetails,
                     copyrightNotice = Config.GuiConfig.CopyrightNotice,
                     brand = Config.GuiConfig.Brand

@@ -1,0 +1,9 @@
+namespace MegaTron.Service.Support
+{
+    /// <summary>
+    /// The support service as the app and the UI see it.
+    /// </summary>
+    public interface ISupportService : IPrivateSupportService, IPublicSupportService
+    {
+    }
+}
