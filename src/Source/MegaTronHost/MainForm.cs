@@ -1406,17 +1406,17 @@ namespace MegaTron
         {
             Log.LogInformation($"<-> OnGameLaunchedEvent({args})");
 
-            _browser.CallVuejsFunction(new
+            _browser.CallVuejsFunction(new Dictionary<string, object>
             {
-                type = "launch",
-                data = "game has launched",
-                gameSessionID = args.GameSessionID,
-                deviceID = args.DeviceID,
-                gameID = args.AppMetaID,
-                ConfigID = args.ConfigID,
-                Url = args.AppMetaCoverURL,
-                Name = args.Name,
-                Type = args.Type.ToString()
+                ["type"] = "launch",
+                ["data"] = "game has launched",
+                ["gameSessionID"] = args.GameSessionID,
+                ["deviceID"] = args.DeviceID,
+                ["gameID"] = args.AppMetaID,
+                ["ConfigID"] = args.ConfigID,
+                ["Url"] = args.AppMetaCoverURL,
+                ["Name"] = args.Name,
+                ["Type"] = args.Type.ToString()
             });
         }
 
