@@ -143,13 +143,21 @@ namespace MegaTron.Tests
         public void WaitForPage(string text) => Assert(() => PageText.Contains(text), "page " + text);
 
         /// <summary>The browser's address, decoded when it is an html document.</summary>
-        public string PageText
+        public string PageText => Decode(Browser.Address ?? string.Empty);
+
+        /// <summary>An address, or the html of a document loaded as a data: address.</summary>
+        public static string Decode(string address)
         {
-            get
+            const string data = "data:text/html;base64,";
+            return address.StartsWith(data) ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(address.Substring(data.Length))) : address;
+        }
+
+        /// <summary>What the program has logged so far.</summary>
+        public string Log()
+        {
+            using (var reader = new StreamReader(File.Open(Directory.GetFiles(LogFolder, "megatron_*.log").Single(), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
-                var address = Browser.Address ?? string.Empty;
-                const string data = "data:text/html;base64,";
-                return address.StartsWith(data) ? System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(address.Substring(data.Length))) : address;
+                return reader.ReadToEnd();
             }
         }
 
@@ -201,7 +209,8 @@ namespace MegaTron.Tests
             }
         }
 
-        private static int FreePort()
+        /// <summary>A loopback port that nobody listens on.</summary>
+        public static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -6,10 +6,8 @@ namespace MegaTron.Tests
     using MegaTron.Helpers;
     using System;
     using System.Collections.Generic;
-    using System.IO;
     using System.Linq;
     using System.Reflection;
-    using System.Text;
     using System.Text.RegularExpressions;
     using System.Threading;
     using Xunit;
@@ -51,7 +49,7 @@ namespace MegaTron.Tests
                 Thread.Sleep(1000);
                 Assert.Equal(app.Web.Url, app.PageText);
                 var urls = Urls(app);
-                Assert.Contains("<title>Loading</title>", Encoding.UTF8.GetString(Convert.FromBase64String(urls[0].Substring("data:text/html;base64,".Length))));
+                Assert.Contains("<title>Loading</title>", App.Decode(urls[0]));
                 Assert.Equal(app.Web.Url, urls[1]);
             }
         }
@@ -98,10 +96,7 @@ namespace MegaTron.Tests
         /// <summary>The addresses of the main-frame loads so far, from the log.</summary>
         private static List<string> Urls(App app)
         {
-            using (var reader = new StreamReader(File.Open(Directory.GetFiles(app.LogFolder, "megatron_*.log").Single(), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-            {
-                return Regex.Matches(reader.ReadToEnd(), @"--- Url \[(.*)\]").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
-            }
+            return Regex.Matches(app.Log(), @"--- Url \[(.*)\]").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
         }
 
         private sealed class Frame : IFrame

@@ -14,7 +14,7 @@ namespace MegaTron.Tests
     using System.Windows.Forms;
     using Xunit;
 
-    /// <summary>Starts an App with the web UI up, and reads what the page and the log see.</summary>
+    /// <summary>Starts an App with the web UI up, and gives the page's bound objects.</summary>
     internal static class Page
     {
         public static App Ready(Dictionary<string, string> settings = null)
@@ -25,14 +25,6 @@ namespace MegaTron.Tests
         }
 
         public static T Bound<T>(this App app, string name) => (T)app.Browser.JavascriptObjectRepository.GetBoundObject(name);
-
-        public static string Log(this App app)
-        {
-            using (var reader = new StreamReader(File.Open(Directory.GetFiles(app.LogFolder, "megatron_*.log").Single(), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-            {
-                return reader.ReadToEnd();
-            }
-        }
     }
 
     public class PageServiceTests

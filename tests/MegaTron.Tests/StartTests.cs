@@ -24,10 +24,7 @@ namespace MegaTron.Tests
                 Assert.Equal("Exit", app.Field<ToolStripMenuItem>("belnevoMenuItemExit").Text);
                 var log = Directory.GetFiles(app.LogFolder, "megatron_*.log").Single();
                 Assert.Matches(@"megatron_\d{8}\.log$", log);
-                using (var reader = new StreamReader(File.Open(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                {
-                    Assert.Matches(new Regex(@"\[\d{4}\] \[INF\] MegaTron\.MainForm --> MainForm\(\)"), reader.ReadToEnd());
-                }
+                Assert.Matches(new Regex(@"\[\d{4}\] \[INF\] MegaTron\.MainForm --> MainForm\(\)"), app.Log());
             }
         }
 

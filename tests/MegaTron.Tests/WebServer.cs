@@ -4,7 +4,6 @@ namespace MegaTron.Tests
     using System.Collections.Concurrent;
     using System.IO;
     using System.Net;
-    using System.Net.Sockets;
     using System.Text;
     using System.Threading;
 
@@ -17,10 +16,7 @@ namespace MegaTron.Tests
 
         public WebServer(bool online)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Url = $"http://localhost:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
+            Url = $"http://localhost:{App.FreePort()}/";
             if (online)
             {
                 Start();
