@@ -1844,7 +1844,7 @@ namespace MegaTron
 
                 if (!string.IsNullOrEmpty(((IPrivateGrpcClientService)ClientService).GetGameSessionID()))
                 {
-                    message = AppMessages.ExitDialogConnected;
+                    message = StringHelper.FormatAppName(AppMessages.ExitDialogConnected, UIConfig);
                 }
                 else
                 {
