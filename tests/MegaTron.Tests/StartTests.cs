@@ -36,6 +36,14 @@ namespace MegaTron.Tests
                 app.WaitForPage(app.Web.Url);
                 app.WaitForType("info");
                 app.WaitForPageCall("\"type\":\"config\"", "\"deviceID\":\"dev-1\"", "\"tenant\":\"tenant-1\"", "\"token\":\"tok-1\"", "\"controllerVersion\":\"9.9.9\"", "\"clientStatusTrace\":2", "\"brand\":\"MegaTron\"");
+
+                // a page of another origin, as the loading page, is handed no token or passwords
+                using (var other = new WebServer(true))
+                {
+                    app.OnUi(() => app.Browser.Load(other.Url));
+                    App.Assert(() => Regex.IsMatch(app.Log(), Regex.Escape(other.Url) + @"\].*<-- OnBrowserFrameLoadEnd\(\)", RegexOptions.Singleline), "page of another origin");
+                }
+                Assert.Single(app.PageCalls, c => c.Contains("\"type\":\"config\""));
             }
         }
     }

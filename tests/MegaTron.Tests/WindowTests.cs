@@ -48,6 +48,12 @@ namespace MegaTron.Tests
                 Assert.False(app.Form.Visible);
                 Assert.False(app.Form.IsDisposed);
                 Assert.True(app.Field<NotifyIcon>("trayIcon").Visible);
+
+                // with UI control the page is asked only when the user closes: Windows' shutdown is not held up
+                app.Bound<IPublicSupportService>("supportService").enableUIControl();
+                var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+                app.Call("OnFormClosing", shutdown);
+                Assert.False(shutdown.Cancel);
             }
         }
 

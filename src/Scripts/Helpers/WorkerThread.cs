@@ -45,6 +45,7 @@ namespace MegaTron.Helpers
             Stop();
             m_thread?.Join();
             m_thread = null;
+            m_stopEvent.Dispose();
         }
     }
 }

@@ -634,14 +634,14 @@ namespace MegaTron
         /// <param name="line"></param>
         private void AppendCrashLog(string line)
         {
-            if (_crashLog == null)
+            lock (_lock)
             {
-                lock (_lock)
+                if (_crashLog == null)
                 {
-                    if (_crashLog == null)
+                    _crashLog = new List<string>();
+                    _timer = new Timer(obj =>
                     {
-                        _crashLog = new List<string>();
-                        _timer = new Timer(obj =>
+                        lock (_lock)
                         {
                             SendCrashLog();
                             SendSupportLogs();
@@ -649,12 +649,12 @@ namespace MegaTron
                             _timer.Dispose();
                             _timer = null;
                             _crashLog = null;
-                        }, null, CRASH_LOG_DELAY, Timeout.Infinite);
-                    }
+                        }
+                    }, null, CRASH_LOG_DELAY, Timeout.Infinite);
                 }
-            }
 
-            _crashLog.Add(line);
+                _crashLog.Add(line);
+            }
         }
 
         private void SendCrashLog()
@@ -1129,7 +1129,7 @@ namespace MegaTron
             if (isEnableUIControl && isGRPCLoaded)
             {
                 // Cancel the Closing event from closing the form.
-                if (!uiCallToClose)
+                if (!uiCallToClose && args.CloseReason == CloseReason.UserClosing)
                 {
                     // Cancel the Close
                     args.Cancel = true;
@@ -1316,6 +1316,11 @@ namespace MegaTron
                 Log.LogInformation("--- Url [" + args.Frame.Url + "]");
 
                 uiCallToClose = args.Frame.Url.ToLowerInvariant().Contains("//razerid.razer.com/");
+                if (!IsSameOrigin(args.Frame.Url, Config.WebUrl) && !IsSameOrigin(args.Frame.Url, UIConfig.CustomUrlProtocol.TargetSchemeAndHost))
+                {
+                    Log.LogWarning("<-- OnBrowserFrameLoadEnd() - not the web UI's origin, nothing sent");
+                    return;
+                }
 
                 var deviceId = ((IPrivateGrpcClientService)ClientService).GetDeviceID();
                 var tenantId = ((IPrivateGrpcClientService)ClientService).GetTenantID();
@@ -2041,6 +2046,12 @@ namespace MegaTron
         {
             return Uri.TryCreate(url, UriKind.Absolute, out var uri)
                 && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
+
+        private static bool IsSameOrigin(string url, string origin)
+        {
+            return Uri.TryCreate(url, UriKind.Absolute, out var uri) && Uri.TryCreate(origin, UriKind.Absolute, out var originUri)
+                && Uri.Compare(uri, originUri, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) == 0;
         }
 
         private void OnFlushTokens(object sender, EventArgs args)
