@@ -20,7 +20,7 @@ namespace MegaTron.Tests
         public static App Ready(Dictionary<string, string> settings = null)
         {
             var app = new App(settings: settings);
-            App.Assert(() => app.Browser.Address == app.Web.Url && app.PageCalls.Count(c => c.Contains("\"type\":\"config\"")) >= 1, "web UI");
+            App.Assert(() => app.Browser.Address == app.Web.Url && app.PageCalls.Any(c => c.Contains("\"type\":\"config\"")), "web UI");
             return app;
         }
 
