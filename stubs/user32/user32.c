@@ -1,5 +1,5 @@
 /* Stand-in for Windows' user32.dll under Mono on Linux, where there is no user32: exports exactly the functions
- * that WinApi (src/Scripts/Helpers/WinApi.cs) imports, under the names Mono looks up (the W form for the
+ * that WinApi (src/Helpers/WinApi.cs) imports, under the names Mono looks up (the W form for the
  * CharSet.Unicode imports). Plain answers, no effect. Built as libuser32.so beside MegaTron.exe:
  *     gcc -shared -fPIC -o libuser32.so stubs/user32/user32.c */
 #include <stdint.h>
