@@ -89,12 +89,12 @@ namespace MegaTron
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.NotifyIcon trayIcon;
-        private System.Windows.Forms.ContextMenuStrip belnevoMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem belnevoMenuItemOpen;
+        private System.Windows.Forms.ContextMenuStrip trayMenuStrip;
+        private System.Windows.Forms.ToolStripMenuItem trayMenuItemOpen;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripMenuItem belnevoMenuItemExit;
+        private System.Windows.Forms.ToolStripMenuItem trayMenuItemExit;
         private Telerik.WinControls.UI.RadOpenFileDialog openFileDialog;
-        private System.Windows.Forms.ToolStripMenuItem belnevoMenuItemRestart;
+        private System.Windows.Forms.ToolStripMenuItem trayMenuItemRestart;
 
         private IList<string> CrashLog
         {
@@ -616,13 +616,13 @@ namespace MegaTron
         /// </summary>
         private void InitializeTrayIcon()
         {
-            this.trayIcon.ContextMenuStrip = belnevoMenuStrip;
+            this.trayIcon.ContextMenuStrip = trayMenuStrip;
 
             TrayUpdateBindings();
 
-            this.belnevoMenuItemOpen.Visible = UIConfig.TrayMenu.ItemOpenVisible;
+            this.trayMenuItemOpen.Visible = UIConfig.TrayMenu.ItemOpenVisible;
             this.toolStripSeparator1.Visible = UIConfig.TrayMenu.ItemSeparator1Visible;
-            this.belnevoMenuItemExit.Visible = UIConfig.TrayMenu.ItemExitVisible;
+            this.trayMenuItemExit.Visible = UIConfig.TrayMenu.ItemExitVisible;
             this.trayIcon.Text = this.UIConfig.MainForm.TrayIconTooltip;
             this.trayIcon.Icon = Properties.Resources.tray_ico;
             this.trayIcon.Visible = true;
@@ -1015,8 +1015,8 @@ namespace MegaTron
 
         private void TrayUpdateBindings()
         {
-            belnevoMenuItemOpen.Text = StringHelper.FormatAppName(AppMessages.TrayMenuOpen, UIConfig);
-            belnevoMenuItemExit.Text = AppMessages.TrayMenuExit;
+            trayMenuItemOpen.Text = StringHelper.FormatAppName(AppMessages.TrayMenuOpen, UIConfig);
+            trayMenuItemExit.Text = AppMessages.TrayMenuExit;
         }
 
         private void SetLanguage(string lang)
@@ -2130,13 +2130,13 @@ namespace MegaTron
         {
             this.components = new System.ComponentModel.Container();
             this.trayIcon = new System.Windows.Forms.NotifyIcon(this.components);
-            this.belnevoMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.belnevoMenuItemOpen = new System.Windows.Forms.ToolStripMenuItem();
+            this.trayMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.trayMenuItemOpen = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.belnevoMenuItemRestart = new System.Windows.Forms.ToolStripMenuItem();
-            this.belnevoMenuItemExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.trayMenuItemRestart = new System.Windows.Forms.ToolStripMenuItem();
+            this.trayMenuItemExit = new System.Windows.Forms.ToolStripMenuItem();
             this.openFileDialog = new Telerik.WinControls.UI.RadOpenFileDialog();
-            this.belnevoMenuStrip.SuspendLayout();
+            this.trayMenuStrip.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
             this.SuspendLayout();
             // 
@@ -2148,43 +2148,43 @@ namespace MegaTron
             this.trayIcon.DoubleClick += new System.EventHandler(this.OnTrayIconDoubleClick);
             this.trayIcon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.OnTrayIconMouseClick);
             // 
-            // belnevoMenuStrip
+            // trayMenuStrip
             // 
-            this.belnevoMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.belnevoMenuItemOpen,
+            this.trayMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.trayMenuItemOpen,
             this.toolStripSeparator1,
-            this.belnevoMenuItemRestart,
-            this.belnevoMenuItemExit});
-            this.belnevoMenuStrip.Name = "belnevoMenuStrip";
-            this.belnevoMenuStrip.ShowImageMargin = false;
-            this.belnevoMenuStrip.Size = new System.Drawing.Size(156, 98);
-            this.belnevoMenuStrip.MouseLeave += new System.EventHandler(this.OnTrayIconMenuLeave);
+            this.trayMenuItemRestart,
+            this.trayMenuItemExit});
+            this.trayMenuStrip.Name = "trayMenuStrip";
+            this.trayMenuStrip.ShowImageMargin = false;
+            this.trayMenuStrip.Size = new System.Drawing.Size(156, 98);
+            this.trayMenuStrip.MouseLeave += new System.EventHandler(this.OnTrayIconMenuLeave);
             // 
-            // belnevoMenuItemOpen
+            // trayMenuItemOpen
             // 
-            this.belnevoMenuItemOpen.Name = "belnevoMenuItemOpen";
-            this.belnevoMenuItemOpen.Size = new System.Drawing.Size(155, 22);
-            this.belnevoMenuItemOpen.Text = "Open [AppName]";
-            this.belnevoMenuItemOpen.Click += new System.EventHandler(this.OnTrayIconMenuOpen);
+            this.trayMenuItemOpen.Name = "trayMenuItemOpen";
+            this.trayMenuItemOpen.Size = new System.Drawing.Size(155, 22);
+            this.trayMenuItemOpen.Text = "Open [AppName]";
+            this.trayMenuItemOpen.Click += new System.EventHandler(this.OnTrayIconMenuOpen);
             // 
             // toolStripSeparator1
             // 
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.toolStripSeparator1.Size = new System.Drawing.Size(152, 6);
             // 
-            // belnevoMenuItemRestart
+            // trayMenuItemRestart
             // 
-            this.belnevoMenuItemRestart.Name = "belnevoMenuItemRestart";
-            this.belnevoMenuItemRestart.Size = new System.Drawing.Size(155, 22);
-            this.belnevoMenuItemRestart.Text = "Restart";
-            this.belnevoMenuItemRestart.Click += new System.EventHandler(this.OnTrayIconMenuRestart);
+            this.trayMenuItemRestart.Name = "trayMenuItemRestart";
+            this.trayMenuItemRestart.Size = new System.Drawing.Size(155, 22);
+            this.trayMenuItemRestart.Text = "Restart";
+            this.trayMenuItemRestart.Click += new System.EventHandler(this.OnTrayIconMenuRestart);
             // 
-            // belnevoMenuItemExit
+            // trayMenuItemExit
             // 
-            this.belnevoMenuItemExit.Name = "belnevoMenuItemExit";
-            this.belnevoMenuItemExit.Size = new System.Drawing.Size(155, 22);
-            this.belnevoMenuItemExit.Text = "Exit";
-            this.belnevoMenuItemExit.Click += new System.EventHandler(this.OnTrayIconMenuExit);
+            this.trayMenuItemExit.Name = "trayMenuItemExit";
+            this.trayMenuItemExit.Size = new System.Drawing.Size(155, 22);
+            this.trayMenuItemExit.Text = "Exit";
+            this.trayMenuItemExit.Click += new System.EventHandler(this.OnTrayIconMenuExit);
             // 
             // MainForm
             // 
@@ -2194,7 +2194,7 @@ namespace MegaTron
             this.Name = "MainForm";
             this.RootElement.ApplyShapeToControl = true;
             this.Text = "";
-            this.belnevoMenuStrip.ResumeLayout(false);
+            this.trayMenuStrip.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
             this.ResumeLayout(false);
 

@@ -115,8 +115,8 @@ namespace MegaTron.Tests
         {
             using (var app = new App(Script("{'event':'SetLanguage','StringValue':'de_DE'}")))
             {
-                var open = app.Field<ToolStripMenuItem>("belnevoMenuItemOpen");
-                var exit = app.Field<ToolStripMenuItem>("belnevoMenuItemExit");
+                var open = app.Field<ToolStripMenuItem>("trayMenuItemOpen");
+                var exit = app.Field<ToolStripMenuItem>("trayMenuItemExit");
                 App.Assert(() => exit.Text == "Beenden", "German tray menu");
                 Assert.Equal("Öffnen", open.Text);
                 Assert.Equal("de-DE", CultureInfo.DefaultThreadCurrentUICulture.Name);

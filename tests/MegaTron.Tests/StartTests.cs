@@ -21,7 +21,7 @@ namespace MegaTron.Tests
                 var tray = app.Field<NotifyIcon>("trayIcon");
                 Assert.True(tray.Visible);
                 Assert.Equal("MegaTron", tray.Text);
-                Assert.Equal("Exit", app.Field<ToolStripMenuItem>("belnevoMenuItemExit").Text);
+                Assert.Equal("Exit", app.Field<ToolStripMenuItem>("trayMenuItemExit").Text);
                 var log = Directory.GetFiles(app.LogFolder, "megatron_*.log").Single();
                 Assert.Matches(@"megatron_\d{8}\.log$", log);
                 Assert.Matches(new Regex(@"\[\d{4}\] \[INF\] MegaTron\.MainForm --> MainForm\(\)"), app.Log());

@@ -27,11 +27,11 @@ namespace MegaTron.Tests
                 Assert.False(menu.Visible);
 
                 void Choose(string item) => app.OnUi(app.Field<ToolStripMenuItem>(item).PerformClick);
-                Choose("belnevoMenuItemRestart");
+                Choose("trayMenuItemRestart");
                 app.WaitForType("restartFromTray");
                 var support = app.Bound<IPublicSupportService>("supportService");
                 support.enableUIControl();
-                Choose("belnevoMenuItemExit");
+                Choose("trayMenuItemExit");
                 app.WaitForType("exitFromTray");
                 // with UI control only the page's exit closes the app
                 support.exitMegatron();
