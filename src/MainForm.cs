@@ -431,24 +431,24 @@ namespace MegaTron
             _trayNotificationService.TrayNotificationEvent += new EventHandler<TrayNotificationEventArgs>(OnTrayNotification);
         }
 
-        private bool IsGnpcRunning()
+        private bool IsGpncRunning()
         {
             return Process.GetProcesses().Any(p => p.ProcessName.Contains("gpnc"));
         }
 
-        private bool StartGnpcIfNecessary()
+        private bool StartGpncIfNecessary()
         {
-            Log.LogInformation("--> StartGnpcIfNecessary()");
-            bool retVal = IsGnpcRunning();
+            Log.LogInformation("--> StartGpncIfNecessary()");
+            bool retVal = IsGpncRunning();
 
-            Log.LogInformation($"--- IsGnpcAlreadyRunning [{retVal}]");
+            Log.LogInformation($"--- IsGpncAlreadyRunning [{retVal}]");
 
             if (retVal == false)
             {
                 retVal = RunController();
             }
 
-            Log.LogInformation("<-- StartGnpcIfNecessary()");
+            Log.LogInformation("<-- StartGpncIfNecessary()");
             return retVal;
         }
 
@@ -462,7 +462,7 @@ namespace MegaTron
 
             try
             {
-                if (StartGnpcIfNecessary())
+                if (StartGpncIfNecessary())
                 {
                     int i = 0;
                     ResponseCode responseCode;
@@ -549,7 +549,7 @@ namespace MegaTron
         }
 
         /// <summary>
-        /// Start GNPC. A new process is always created and started.
+        /// Start GPNC. A new process is always created and started.
         /// </summary>
         private bool RunController()
         {
