@@ -1370,7 +1370,7 @@ namespace MegaTron
                     clientID = Config.GuiConfig.ClientID,
                     firstRunUrl = Config.GuiConfig.FirstRunUrl,
                     usingOAuth = Config.GuiConfig.UsingOAuth,
-                    razerClientID = Config.GuiConfig.IxtelinClientID,
+                    razerClientID = Config.GuiConfig.RazerClientID,
                     showUserDetails = Config.GuiConfig.ShowUserDetails,
                     copyrightNotice = Config.GuiConfig.CopyrightNotice,
                     brand = Config.GuiConfig.Brand

@@ -76,7 +76,7 @@ namespace MegaTron.configuration
         public string ClientID { get; set; }
         public string FirstRunUrl { get; set; }
         public bool UsingOAuth { get; set; }
-        public string IxtelinClientID { get; set; }
+        public string RazerClientID { get; set; }
 
         public bool ShowUserDetails { get; set; }
 
@@ -106,7 +106,7 @@ namespace MegaTron.configuration
                 $"ClientID [{ClientID}]",
                 $"FirstRunUrl [{FirstRunUrl}]",
                 $"UsingOAuth [{UsingOAuth}]",
-                $"IxtelinClientID [{IxtelinClientID}]",
+                $"RazerClientID [{RazerClientID}]",
                 $"ShowUserDetails [{ShowUserDetails}]",
                 $"CopyrightNotice [{CopyrightNotice}]",
                 $"Brand [{Brand}]",
