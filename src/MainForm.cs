@@ -322,7 +322,7 @@ namespace MegaTron
                 DragHandler = new CustomDragHandler(),
                 RequestHandler = requestHandler,
                 RenderProcessMessageHandler = requestHandler,
-            }; ;
+            };
 
             _browser.JavascriptObjectRepository.Settings.LegacyBindingEnabled = true;
             Log.LogInformation($"--- Set LegacyBindingEnabled={_browser.JavascriptObjectRepository.Settings.LegacyBindingEnabled}");

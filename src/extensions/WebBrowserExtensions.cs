@@ -11,7 +11,7 @@ namespace MegaTron.extensions
 
             if (browser.CanExecuteJavascriptInMainFrame)
             {
-                browser.ExecuteScriptAsync($"{"callingVuejsFunction"}({json})");
+                browser.ExecuteScriptAsync($"callingVuejsFunction({json})");
             }
         }
     }
