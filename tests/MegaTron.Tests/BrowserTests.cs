@@ -17,7 +17,6 @@ namespace MegaTron.Tests
     {
         private const string Waiting = "Waiting for a network connection";
 
-        // J2
         [Fact]
         public void OfflineShowsWaitingPageUntilTheConnectionAnswersAndALossReturnsToThePageThatWasUp()
         {
@@ -38,7 +37,6 @@ namespace MegaTron.Tests
             typeof(InternetConnectivityHelper).GetField(nameof(InternetConnectivityHelper.ConnectionAvailable), BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
 
-        // J4
         [Fact]
         public void WebUiLoadsThroughTheLoadingPageAndStaysWhenStartIsAcknowledged()
         {

@@ -27,7 +27,6 @@ namespace MegaTron.Tests
 
         internal static string Script(params string[] events) => Script(0, events);
 
-        // J3
         [Fact]
         public void MissingControllerShowsErrorPageAndSendsSupportLogs()
         {
@@ -39,7 +38,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J6
         [Fact]
         public void EveryControllerEventReachesThePageAsItsType()
         {
@@ -80,7 +78,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J7
         [Fact]
         public void UiModeMiniAndMainSwitchMinimumSizeAndFrameTheme()
         {
@@ -94,7 +91,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J8
         [Fact]
         public void TrayIconModeSetsIconAndTooltip()
         {
@@ -109,7 +105,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J9
         [Fact]
         public void SetLanguageLocalizesTrayMenuAndFallsBackToDefaultCulture()
         {
@@ -126,7 +121,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J12
         [Fact]
         public void ControllerCrashPostsCrashLogAndSupportLogs()
         {
@@ -143,7 +137,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J13
         [Fact]
         public void RenderProcessCrashFileIsToldToThePageOnNextLocalSettings()
         {

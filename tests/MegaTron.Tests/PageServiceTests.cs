@@ -29,7 +29,6 @@ namespace MegaTron.Tests
 
     public class PageServiceTests
     {
-        // J10
         [Fact]
         public void TrayNotificationsShowBalloonsAndAMessageClickTellsThePageAndShowsTheWindow()
         {
@@ -59,7 +58,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J11
         [Fact]
         public void SendLogFilesPostsTheLatestLogOfEachTypeAndTellsThePage()
         {
@@ -91,7 +89,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J14
         [Fact]
         public void BrowserServiceFlushesTokensAndRefusesNonWebLinks()
         {
@@ -105,7 +102,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J15
         [Fact]
         public void AppControlMinimizesAsksThePageOnCloseAndExitsStoppingTheController()
         {
@@ -128,7 +124,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J20
         [Fact]
         public void PageGetsTheConfiguredTenant()
         {

@@ -11,7 +11,6 @@ namespace MegaTron.Tests
 
     public class WindowTests
     {
-        // J16
         [Fact]
         public void TrayMenuAsksThePageToRestartAndExitAndLeftClickTogglesTheMenu()
         {
@@ -38,7 +37,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J17
         [Fact]
         public void UserCloseHidesTheWindowToTheTray()
         {
@@ -57,7 +55,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J18
         [Fact]
         public void CustomUrlsAreRewrittenAndLoadedThroughTheLoadingPage()
         {
@@ -85,7 +82,6 @@ namespace MegaTron.Tests
             }
         }
 
-        // J19
         [Fact]
         public void FirstStartOwnsTheInstanceAndShowFirstInstanceShowsTheWindow()
         {
